@@ -1,4 +1,3 @@
-using static UnityEngine.GraphicsBuffer;
 using UnityEngine;
 
 public class AudioTest : MonoBehaviour

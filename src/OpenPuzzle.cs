@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 
 public class OpenPuzzle : MonoBehaviour
