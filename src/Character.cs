@@ -29,7 +29,7 @@ public class Character : MonoBehaviour
 
     [HideInInspector] public RectTransform root = null;
 
-    private DialogueSysE1 dialogue;
+    private DialogueSystem dialogue;
 
     public Character(string _name, bool enableOnStart = true)
     {
@@ -53,7 +53,7 @@ public class Character : MonoBehaviour
             renderers.borderRenderer = ob.transform.Find("Margem").GetComponent<Image>();
         }
 
-        dialogue = DialogueSysE1.instance;
+        dialogue = DialogueSystem.instance;
 
         enabled = enableOnStart;
     }

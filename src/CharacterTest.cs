@@ -25,7 +25,7 @@ public class CharacterTest : MonoBehaviour
             else
             {
                 // Since i keeps growing, every press after the last line calls Close again.
-                DialogueSysE1.instance.Close();
+                DialogueSystem.instance.Close();
             }
             
 

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 public class DialogueE1 : MonoBehaviour
 {
-    private DialogueSysE1 dialogue;
+    private DialogueSystem dialogue;
 
     /// <summary>
     /// Each entry is the speech, optionally followed by ':' and a speaker name. Without a colon, an
@@ -56,7 +56,7 @@ public class DialogueE1 : MonoBehaviour
 
     void Start()
     {
-        dialogue = DialogueSysE1.instance;
+        dialogue = DialogueSystem.instance;
     }
 
     void Update()

@@ -21,7 +21,7 @@ public class DialogueE2 : MonoBehaviour
 
         "Fim, fou eu. Ainda bem que o fenhor finalmente pegou meu cavo.:LUCAS1411",
 
-        "Se o senhor me contratou, imagino que tenha formado uma Memória Residual durante O Acidente.:João193435",
+        "Se o senhor me contratou, imagino que tenha formado uma Memória Residual durante O Acidente.:JOÃO193435",
 
         "Fim, ifo é correto.:LUCAS1411",
 

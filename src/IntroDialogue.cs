@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 public class IntroDialogue : MonoBehaviour
 {
-    IntroSys dialogue;
+    DialogueSystem dialogue;
 
     public string[] s = new string[] { "Testando, 1, 2, 3:Fausto Silva", "Celso Portioli não teve nada a ver com os atentados em 11 de setembro"
             , "O SBT não tem um projeto secreto de clonagem:Silvio Santos"};
@@ -13,7 +13,7 @@ public class IntroDialogue : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        dialogue = IntroSys.instance;
+        dialogue = DialogueSystem.instance;
     }
 
     // Update is called once per frame
