@@ -125,7 +125,7 @@ public static class Scenes
 
     /// <summary>
     /// One typed line: x or m taps that key (down on one frame, up on the next), a handler's name
-    /// clicks its button. Then frames run for a second, and on until the screen stops changing
+    /// clicks its button. Then 50 frames run (a second), and more until the screen stops changing
     /// (typing has finished), at most 1000, or until a scene is loaded or the game quits.
     /// </summary>
     public static void Enter(string line)
@@ -139,12 +139,14 @@ public static class Scenes
         {
             click();
         }
+        string before = Screen();
         for (int frame = 0; frame < 1000 && !Ended; frame++)
         {
-            string before = Screen();
             Engine.Step();
-            if (frame >= 50 && Screen() == before)
+            string after = Screen();
+            if (frame >= 50 && after == before)
                 break;
+            before = after;
         }
     }
 
