@@ -199,11 +199,11 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Coroutine[] waiting = coroutines.ToArray();
             List<MonoBehaviour> running = new List<MonoBehaviour>();
-            foreach (GameObject o in objects)
+            foreach (GameObject o in objects.FindAll(o => o.activeInHierarchy))
             {
                 foreach (Component component in o.components)
                 {
-                    if (o.activeInHierarchy && component is MonoBehaviour behaviour && behaviour.enabled)
+                    if (component is MonoBehaviour behaviour && behaviour.enabled)
                         running.Add(behaviour);
                 }
             }
