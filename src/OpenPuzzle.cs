@@ -43,6 +43,6 @@ public class OpenPuzzle : MonoBehaviour
     public void HideMenu()
     {
         puzzle.SetActive(false);
-
+        openPuzzle = false;
     }
 }

@@ -62,6 +62,8 @@ public class JobTests
         Scenes.Enter("ShowPuzzle");
         Scenes.Enter("HideMenu");
         Assert.False(Shown("Puzzle"));
+        Scenes.Enter("ShowPuzzle");
+        Assert.True(Shown("Puzzle"));
     }
 
     [Fact]
