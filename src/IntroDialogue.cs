@@ -40,10 +40,10 @@ public class IntroDialogue : MonoBehaviour
     void Say(string s)
     {
         // Each entry is "text:name"; text after a second colon is dropped, and with no colon the
-        // second argument is empty.
-        var s2 = s.Split(':');
-        var w = s2[0];
-        var a = s2.Length >= 2 ? s2[1] : "";
-        dialogue.Say(w, a);
+        // speaker is empty.
+        var parts = s.Split(':');
+        var speech = parts[0];
+        var speaker = parts.Length >= 2 ? parts[1] : "";
+        dialogue.Say(speech, speaker);
     }
 }
